@@ -35,7 +35,10 @@ public class GridManager : MonoBehaviour
     {
         if (cells == null || cells.Length == 0)
         {
-            return;
+            // Row-major, as Render reads them: index y * width + x.
+            cells = new Image[width * height];
+            for (int i = 0; i < cells.Length; i++)
+                cells[i] = Instantiate(cellPrefab, cellsParent).GetComponent<Image>();
         }
     }
     void InitializeSnake()
