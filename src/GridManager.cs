@@ -114,14 +114,11 @@ public class GridManager : MonoBehaviour
                 snakeBody.Add(last);
             }
         }
-        else
+        // Removing the tail after inserting the new head keeps the length unchanged on a move
+        // without growth, and lengthens it by exactly growBy on a growing move.
+        if (snakeBody.Count > 0)
         {
-            // Removing the tail after inserting the new head keeps the length unchanged on a move
-            // without growth.
-            if (snakeBody.Count > 0)
-            {
-                snakeBody.RemoveAt(snakeBody.Count - 1);
-            }
+            snakeBody.RemoveAt(snakeBody.Count - 1);
         }
         Render();
     }
