@@ -111,7 +111,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
+        public static int Clamp(int value, int min, int max) => System.Math.Clamp(value, min, max);
     }
 
     public static class Time
